@@ -24,6 +24,7 @@ public class EventCardNormal : MonoBehaviour
     void OnEnable()
     {
         // 当这个对象被激活时执行的代码
+        timer = 0f;
         StartCoroutine(EnventIncrementShare());
         StartCoroutine(EventExist());
         existprogressbackground.SetActive(true);
@@ -62,6 +63,7 @@ public class EventCardNormal : MonoBehaviour
 
             if (eventexist <= 0f)
             {
+                eventexist = enterevenexistagain;
                 if (EventCutFinish == true)
                 {
                     EventSellShort.SetActive(true);
