@@ -87,7 +87,7 @@ public class GameManager : MonoBehaviour
             yield return new WaitForSeconds(ShareInterval);
 
             // 减少 Share
-            Share -= 2;
+            ChangeShareEvent(2);
             UIManager.instance.UpdateUI();
 
             // 打印当前值
