@@ -29,6 +29,11 @@ public class EventCardNormal : MonoBehaviour
         StartCoroutine(EventExist());
         existprogressbackground.SetActive(true);
     }
+
+    void OnDisable()
+    {
+        eventexist = enterevenexistagain;
+    }
     void Update()
     {
         timer += Time.deltaTime;
@@ -63,7 +68,6 @@ public class EventCardNormal : MonoBehaviour
 
             if (eventexist <= 0f)
             {
-                eventexist = enterevenexistagain;
                 if (EventCutFinish == true)
                 {
                     EventSellShort.SetActive(true);

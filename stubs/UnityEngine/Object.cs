@@ -116,7 +116,7 @@ namespace UnityEngine
             }
         }
 
-        // Awake and OnEnable for what is shown, the end of the coroutines of what is hidden, down the hierarchy.
+        // Awake and OnEnable for what is shown, OnDisable and the end of the coroutines of what is hidden, down the hierarchy.
         void Switched(bool on)
         {
             foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToList())
@@ -128,6 +128,7 @@ namespace UnityEngine
                 else
                 {
                     behaviour.StopAllCoroutines();
+                    behaviour.Send("OnDisable");
                 }
             }
             foreach (Transform child in transform.children.ToList().Where(child => child.gameObject.activeSelf))
