@@ -21,7 +21,7 @@ public class ForComponentAnimation : MonoBehaviour
             float newX = OneHand.transform.position.x - moveSpeed * Time.deltaTime;
 
             // 上下跳动逻辑
-            float bounceOffset = Mathf.Sin(Time.time * 40f) * bounceHeight; // 正弦函数实现跳动
+            float bounceOffset = Mathf.Sin(Time.time * bounceSpeed) * bounceHeight; // 正弦函数实现跳动
             float newY = initialPosition.y + bounceOffset;
 
             // 更新物体的位置

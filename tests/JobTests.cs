@@ -343,6 +343,6 @@ public class JobTests
         Host.Wait(1);
         Vector3 hand = Named("OneHand").transform.position;
         Assert.InRange(hand.x, 59.9997f, 59.99985f);
-        Assert.Equal(40 + Mathf.Sin(Time.time * 40f) * 60, hand.y, 3);
+        Assert.Equal(40 + Mathf.Sin(Time.time * 10) * 60, hand.y, 3);
     }
 }
