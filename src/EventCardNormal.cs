@@ -25,7 +25,7 @@ public class EventCardNormal : MonoBehaviour
     {
         // 当这个对象被激活时执行的代码
         timer = 0f;
-        StartCoroutine(EnventIncrementShare());
+        StartCoroutine(EventIncrementShare());
         StartCoroutine(EventExist());
         existprogressbackground.SetActive(true);
     }
@@ -46,7 +46,7 @@ public class EventCardNormal : MonoBehaviour
         existprogressbackground.GetComponent<Image>().fillAmount = 1 - fillPercent;
     }
 
-    IEnumerator EnventIncrementShare()
+    IEnumerator EventIncrementShare()
     {
         while (true)
         {
