@@ -8,7 +8,7 @@ public class DrawStock : MonoBehaviour
     public GameObject RiseStock;
     public Transform startPoint; // 生成起点
     public float spawnInterval = 1f; // 生成时间间隔
-    private float ylocationlastscound = 100f;
+    private float lastylocation = 100f;
     public float ylocation;
     public float yscale;
     public int maxObjects = 30; // 同屏最多存在物体数量
@@ -30,7 +30,7 @@ public class DrawStock : MonoBehaviour
             yield return new WaitForSeconds(spawnInterval);
             GameObject stock = null;
             ylocation = GameManager.instance.Share;
-            float yscale = ylocationlastscound - ylocation;
+            float yscale = lastylocation - ylocation;
             if (yscale > 0)
             {
                 stock = FallStock;
@@ -40,7 +40,7 @@ public class DrawStock : MonoBehaviour
                 stock = RiseStock;
                 yscale = -yscale;
             }
-            ylocationlastscound = ylocation;
+            lastylocation = ylocation;
             GameObject newObject = Instantiate(stock, startPoint.position + new Vector3(0,0.15f*(ylocation - 100), 0), Quaternion.identity);
             Vector3 currentScale = newObject.transform.localScale;
             currentScale.y = yscale;
