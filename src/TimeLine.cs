@@ -19,11 +19,11 @@ public class TimeLine : MonoBehaviour
     void Update()
     {
         timer += Time.deltaTime;
-        WhoTimePass();
+        WholeTimePass();
         Timeusedup();
     }
 
-    void WhoTimePass()
+    void WholeTimePass()
     {
         float fillPercent = Mathf.Clamp(timer / WholeTime, 0, 1);
         Timeline.GetComponent<Image>().fillAmount = fillPercent;
@@ -34,11 +34,11 @@ public class TimeLine : MonoBehaviour
         if (timer >= WholeTime)
         {
             TimeUsedupWIn.SetActive(true);
-            StartCoroutine(TimeupcauseDieEnd(2f));
+            StartCoroutine(TimeupEnd(2f));
         }
     }
 
-    private IEnumerator TimeupcauseDieEnd(float delay)
+    private IEnumerator TimeupEnd(float delay)
     {
         yield return new WaitForSeconds(delay);
 
